@@ -25,10 +25,10 @@ namespace AlriRen
         /// </summary>
         internal bool startInventor(string sIVpath)
         {
-            System.Type type = System.Type.GetTypeFromProgID("Inventor.Application");
             try
             {
-                oIVapp = System.Activator.CreateInstance(type) as Inventor.Application;
+                // CreateObject starts the COM server by its ProgID; under Mono it makes the loaded class with that ProgId.
+                oIVapp = Microsoft.VisualBasic.Interaction.CreateObject("Inventor.Application") as Inventor.Application;
             }
             catch
             {
