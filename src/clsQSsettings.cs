@@ -98,7 +98,8 @@ namespace AlriRen
 
         private bool chkPath(string sPathName)
         {
-            if (Directory.Exists(sPathName))
+            // A bare "\" is a path that did not resolve (see getAppSettings), not the drive root.
+            if (sPathName != "\\" && Directory.Exists(sPathName))
                 return true;
             return false;
         }
@@ -126,9 +127,9 @@ namespace AlriRen
                 {
                     if (di.Exists == true)
                     {
-                        // Reading the access rules throws when the user has no rights, which lands
-                        // in the catch and gives an empty result.
-                        System.Security.AccessControl.DirectorySecurity ds = new DirectorySecurity(sPath, AccessControlSections.Access);
+                        // Reading the folder throws when the user has no rights, which lands in the
+                        // catch and gives an empty result.
+                        di.EnumerateFileSystemInfos().Any();
 
                         StringBuilder sb = new StringBuilder(500);
                         int size = sb.Capacity;

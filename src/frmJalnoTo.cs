@@ -94,11 +94,11 @@ namespace AlriRen
 			}
 			else
 			{
-				FSW = new FileSystemWatcher(myQSsettings._sPathXML, "*.xml");
+				FSW = new FileSystemWatcher(myQSsettings._sPathXML.TrimEnd('\\'), "*.xml");
 				FSW.Created += FSW_Created;
 				FSW.Deleted += FSW_Deleted;
 
-				FSWdel = new FileSystemWatcher(myQSsettings._sPathXML, "*.err");
+				FSWdel = new FileSystemWatcher(myQSsettings._sPathXML.TrimEnd('\\'), "*.err");
 				FSWdel.Deleted += FSWdel_Deleted;
 
 				FSW.EnableRaisingEvents = true;
@@ -113,6 +113,8 @@ namespace AlriRen
 
 		private void frmJalnoTo_Shown(object sender, EventArgs e)
 		{
+			// Under Mono, Shown still comes after the Close in a failed Load.
+			if (IsDisposed) return;
 			LoadUserSettings();
 			clsIVcont = new clsIVcontrol();
 
