@@ -13,10 +13,7 @@ namespace AlriRen.Tests
 		[Fact]
 		public void StartQueuesTheJobsOrClosesOnAMissingFolder()
 		{
-			var oDirs = new TestFolders();
-			File.WriteAllText(oDirs.sJobs + "a.xml", "");
-			File.WriteAllText(oDirs.sJobs + "b.xml", "");
-			File.WriteAllText(oDirs.sJobs + "b.err", "");
+			var oDirs = new TestFolders().WithJobFiles("a.xml", "b.xml", "b.err");
 			using (var frm = new frmJalnoTo())
 			{
 				frm.Show();
@@ -46,10 +43,7 @@ namespace AlriRen.Tests
 		[Fact]
 		public void QueueFollowsTheJobFolder()
 		{
-			var oDirs = new TestFolders();
-			File.WriteAllText(oDirs.sJobs + "a.xml", "");
-			File.WriteAllText(oDirs.sJobs + "b.xml", "");
-			File.WriteAllText(oDirs.sJobs + "b.err", "");
+			var oDirs = new TestFolders().WithJobFiles("a.xml", "b.xml", "b.err");
 			using (var frm = new frmJalnoTo())
 			{
 				frm.Show();

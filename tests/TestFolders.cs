@@ -46,6 +46,13 @@ namespace AlriRen.Tests
 			File.WriteAllText(sParts + "PROT.ipt", "cover 20 10 12\n");
 		}
 
+		internal TestFolders WithJobFiles(params string[] sNames)
+		{
+			foreach (string s in sNames)
+				File.WriteAllText(sJobs + s, "");
+			return this;
+		}
+
 		internal static T Field<T>(frmJalnoTo frm, string sName)
 		{
 			return (T)typeof(frmJalnoTo).GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(frm);
