@@ -13,7 +13,7 @@ namespace AlriRen.Tests
 		[Fact]
 		public void StartQueuesTheJobsOrClosesOnAMissingFolder()
 		{
-			var oDirs = new TestFolders().WithJobFiles("a.xml", "b.xml", "b.err");
+			new TestFolders().WithJobFiles("a.xml", "b.xml", "b.err");
 			using (var frm = new frmJalnoTo())
 			{
 				frm.Show();

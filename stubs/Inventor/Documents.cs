@@ -228,22 +228,21 @@ namespace Inventor
 		/// <summary>Reads the saved assembly; throws when it is missing.</summary>
 		public DerivedAssemblyDefinition CreateDefinition(string FullDocumentName)
 		{
-			return new DerivedAssemblyDefinition(FullDocumentName, File.ReadAllLines(FullDocumentName));
+			return new DerivedAssemblyDefinition(File.ReadAllLines(FullDocumentName));
 		}
 
 		/// <summary>Brings the assembly's occurrences into the part.</summary>
 		public DerivedAssemblyComponent Add(DerivedAssemblyDefinition Definition)
 		{
 			oPart.sDerivedLines.AddRange(Definition.sLines);
-			return new DerivedAssemblyComponent(Definition.sFileName);
+			return new DerivedAssemblyComponent();
 		}
 	}
 
 	public class DerivedAssemblyDefinition
 	{
-		internal readonly string sFileName;
 		internal readonly string[] sLines;
-		internal DerivedAssemblyDefinition(string sFile, string[] sFileLines) { sFileName = sFile; sLines = sFileLines; }
+		internal DerivedAssemblyDefinition(string[] sFileLines) { sLines = sFileLines; }
 
 		public DerivedComponentOptionEnum InclusionOption { get; set; }
 		public bool KeepSeams { get; set; }
@@ -251,10 +250,9 @@ namespace Inventor
 
 	public class DerivedAssemblyComponent
 	{
-		internal string sLinkedFile;
-		internal DerivedAssemblyComponent(string sFile) { sLinkedFile = sFile; }
+		internal DerivedAssemblyComponent() { }
 
-		/// <summary>The part no longer refers to the assembly file.</summary>
-		public void BreakLinkToFile() { sLinkedFile = null; }
+		/// <summary>Nothing to cut: Add already copied the occurrences into the part.</summary>
+		public void BreakLinkToFile() { }
 	}
 }
