@@ -117,9 +117,8 @@ namespace AlriRen
 
             if (sListMissing.Count > 0)
             {
-                // The report goes next to the configuration, for example "a.xml" gives "a.err";
-                // every ".xml" in the path is replaced, not just the extension.
-                writeReport(sXML.Replace(".xml",".err"));
+                // The report goes next to the configuration, for example "a.xml" or "a.XML" gives "a.err".
+                writeReport(Path.ChangeExtension(sXML, ".err"));
                 return false;
             }
            else

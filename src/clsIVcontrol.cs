@@ -20,8 +20,7 @@ namespace AlriRen
         }
 
         /// <summary>
-        /// A failed COM start leaves oIVapp null; the wait loop then never ends, because every poll
-        /// throws and returns false.
+        /// A failed COM start returns false at once, so the wait loop only runs with an application.
         /// </summary>
         internal bool startInventor(string sIVpath)
         {
@@ -32,6 +31,7 @@ namespace AlriRen
             }
             catch
             {
+                return false;
             }
 
            

@@ -83,6 +83,7 @@ namespace AlriRen
             sPathXML = sRdr.ReadLine();
             sPathZIP = sRdr.ReadLine();
             sUserPropName = sRdr.ReadLine();
+            sRdr.Close();
             // Converted before the separator is appended, because an unresolved path comes back as
             // an empty string and would then become a bare "\".
             sPathXML = ConvertToUNC(sPathXML);
@@ -93,7 +94,6 @@ namespace AlriRen
                 sPathXML = sPathXML + "\\";
             if (sPathZIP.EndsWith("\\") == false)
                 sPathZIP = sPathZIP + "\\";
-            sRdr.Close();
         }
 
         private bool chkPath(string sPathName)

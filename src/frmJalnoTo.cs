@@ -100,6 +100,9 @@ namespace AlriRen
 
 				FSWdel = new FileSystemWatcher(myQSsettings._sPathXML.TrimEnd('\\'), "*.err");
 				FSWdel.Deleted += FSWdel_Deleted;
+				// The events come on the form's thread, the only one that reads and changes sListJobs.
+				FSW.SynchronizingObject = this;
+				FSWdel.SynchronizingObject = this;
 
 				FSW.EnableRaisingEvents = true;
 				FSWdel.EnableRaisingEvents = true;
@@ -155,7 +158,7 @@ namespace AlriRen
 			{
 				// A job that has a matching .err file is skipped; it is queued again only once
 				// that .err file is deleted.
-				if (!File.Exists(myQSsettings._sPathXML + e.Name.Replace(".xml", ".err")))
+				if (!File.Exists(myQSsettings._sPathXML + Path.ChangeExtension(e.Name, ".err")))
 					sListJobs.Add(e.Name);
 			}//END If
 		}//Sub
@@ -194,7 +197,7 @@ namespace AlriRen
 
 				if (!sListJobs.Contains(files[i].Name))
 				{
-					if (!File.Exists(myQSsettings._sPathXML + files[i].Name.Replace(".xml", ".err")))
+					if (!File.Exists(myQSsettings._sPathXML + Path.ChangeExtension(files[i].Name, ".err")))
 						sListJobs.Add(files[i].Name);
 				}//END If
 			}//Next
@@ -206,8 +209,8 @@ namespace AlriRen
 			lblNumJobs.Text = sListJobs.Count.ToString();
 			Refresh();
 
-			// Only one job runs at a time; bJobAtWork is cleared by finishJob or by the early
-			// return when the part check fails.
+			// Only one job runs at a time; bJobAtWork is cleared by finishJob, by the early
+			// return when the part check fails or by a failed job below.
 			if ((sListJobs.Count > 0) && (!bJobAtWork))
 			{
 				try
@@ -225,6 +228,7 @@ namespace AlriRen
 					// it.
 					sListJobs.Clear();
 					fillListAtStart();
+					bJobAtWork = false;
 				}//try
 			}//END If
 
@@ -384,18 +388,18 @@ namespace AlriRen
 
 
 			//ZIP
-			var zip = new ZipFile();
-			if (bHasMale)
-				zip.AddFile(_oApp.FileLocations.Workspace + @"\" + sFileNameMale + sFormatKonfig, "");
+			using (var zip = new ZipFile())
+			{
+				if (bHasMale)
+					zip.AddFile(_oApp.FileLocations.Workspace + @"\" + sFileNameMale + sFormatKonfig, "");
 
-			if (bHasFemale)
-				zip.AddFile(_oApp.FileLocations.Workspace + @"\" + sFileNameFemale + sFormatKonfig, "");
+				if (bHasFemale)
+					zip.AddFile(_oApp.FileLocations.Workspace + @"\" + sFileNameFemale + sFormatKonfig, "");
 
-			// The archive is named after the configuration; the exports are stored at the root of
-			// the zip and then removed from the workspace.
-			zip.Save(myQSsettings._sPathZIP + sFileNameKonfig + ".zip");
-			zip.Dispose();
-			zip = null;
+				// The archive is named after the configuration; the exports are stored at the root of
+				// the zip and then removed from the workspace.
+				zip.Save(myQSsettings._sPathZIP + sFileNameKonfig + ".zip");
+			}
 
 			if (bHasMale)
 				File.Delete(_oApp.FileLocations.Workspace + @"\" + sFileNameMale + sFormatKonfig);

@@ -70,6 +70,10 @@ namespace AlriRen.Tests
 			using (var frm = new frmJalnoTo())
 			{
 				frm.Show();
+				// A job that fails, here for want of the zip folder, is tried again once it is back.
+				Directory.Delete(oDirs.sZips);
+				Assert.True(TestFolders.PumpUntil(() => File.Exists(oDirs.sWorkspace + "/f.stp"), 30));
+				Directory.CreateDirectory(oDirs.sZips);
 				// With the queue empty again the CAD application is quit.
 				Assert.True(TestFolders.PumpUntil(() => File.Exists(sArchived)
 					&& TestFolders.Field<Inventor.Application>(frm, "_oApp") == null, 30));

@@ -18,6 +18,11 @@ namespace AlriRen.Tests
 			// NODCO stands in two slots; the header elements, usermail among them, are no parts.
 			Assert.Equal(new[] { "MISSING FILE: " + oDirs.sParts + "NODCO.ipt", "MISSING FILE: " + oDirs.sParts + "NOPIN.ipt" },
 				File.ReadAllLines(oDirs.sJobs + "bad.err"));
+			// An upper-case extension gets its report beside it and keeps the configuration.
+			File.Copy(sXml, oDirs.sJobs + "UP.XML");
+			Assert.False(new clsChkConfiguration().chkParts(null, oDirs.sJobs + "UP.XML", oDirs.sParts));
+			Assert.Equal(File.ReadAllText(sXml), File.ReadAllText(oDirs.sJobs + "UP.XML"));
+			Assert.True(File.Exists(oDirs.sJobs + "UP.err"));
 
 			File.WriteAllText(sXml, TestFolders.sJobXml);
 			Assert.True(new clsChkConfiguration().chkParts(null, sXml, oDirs.sParts));
