@@ -427,42 +427,38 @@ namespace AlriRen
 				Inventor.DocumentTypeEnum.kAssemblyDocumentObject,
 				_oApp.FileLocations.TemplatesPath + @"\ECS.iam",
 				this.chkModelVisible.Checked);
+			oAssyDoc.FullFileName = sProjectPath + clsCfgGlobals._sFileNameMale + ".iam";
+
+			clsCarrier clsCar = new clsCarrier();
+			clsCar._AddCarrierAndPins(_oApp, oAssyDoc.ComponentDefinition, clsCfgGlobals.cListCarrierMale, myQSsettings._sCadFilePath);
+			try
 			{
-				var withBlock = oAssyDoc;
-
-				withBlock.FullFileName = sProjectPath + clsCfgGlobals._sFileNameMale + ".iam";
-
-				clsCarrier clsCar = new clsCarrier();
-				clsCar._AddCarrierAndPins(_oApp, withBlock.ComponentDefinition, clsCfgGlobals.cListCarrierMale, myQSsettings._sCadFilePath);
-				try
-				{
-					_oApp.ActiveView.Fit();
-					_oApp.ActiveView.Update();
-				}
-				catch { }
-				
-				clsCar._addEndPieces(_oApp
-										, withBlock.ComponentDefinition
-										, myQSsettings._sCadFilePath
-										, clsCfgGlobals._sEndPiceMaleStart
-										, clsCfgGlobals._sEndPiceMaleEnd
-										, clsCfgGlobals._sDcoMale);
-				clsCar._addMetalProtection(_oApp
-										, withBlock.ComponentDefinition
-										, myQSsettings._sCadFilePath
-										, clsCfgGlobals._sProtectionMaleUp
-										, clsCfgGlobals._sProtectionMaleDown);
-
-				try
-				{
-					_oApp.ActiveView.Fit();
-					_oApp.ActiveView.Update();
-				}
-				catch { }
-
-				withBlock.Save();
-				withBlock.Close(true);
+				_oApp.ActiveView.Fit();
+				_oApp.ActiveView.Update();
 			}
+			catch { }
+			
+			clsCar._addEndPieces(_oApp
+									, oAssyDoc.ComponentDefinition
+									, myQSsettings._sCadFilePath
+									, clsCfgGlobals._sEndPiceMaleStart
+									, clsCfgGlobals._sEndPiceMaleEnd
+									, clsCfgGlobals._sDcoMale);
+			clsCar._addMetalProtection(_oApp
+									, oAssyDoc.ComponentDefinition
+									, myQSsettings._sCadFilePath
+									, clsCfgGlobals._sProtectionMaleUp
+									, clsCfgGlobals._sProtectionMaleDown);
+
+			try
+			{
+				_oApp.ActiveView.Fit();
+				_oApp.ActiveView.Update();
+			}
+			catch { }
+
+			oAssyDoc.Save();
+			oAssyDoc.Close(true);
 		}//Sub
 
 		/// <summary>
@@ -474,44 +470,40 @@ namespace AlriRen
 				Inventor.DocumentTypeEnum.kAssemblyDocumentObject,
 				_oApp.FileLocations.TemplatesPath + @"\ECS.iam",
 				this.chkModelVisible.Checked);
+			oAssyDoc.FullFileName = sProjectPath + clsCfgGlobals._sFileNameFemale + ".iam";
+			clsCarrier clsCar = new clsCarrier();
+			clsCar._AddCarrierAndPins(_oApp, oAssyDoc.ComponentDefinition, clsCfgGlobals.cListCarrierFemale, myQSsettings._sCadFilePath);
+			try
 			{
-				var withBlock = oAssyDoc;
-
-				withBlock.FullFileName = sProjectPath + clsCfgGlobals._sFileNameFemale + ".iam";
-				clsCarrier clsCar = new clsCarrier();
-				clsCar._AddCarrierAndPins(_oApp, withBlock.ComponentDefinition, clsCfgGlobals.cListCarrierFemale, myQSsettings._sCadFilePath);
-				try
-				{
-					_oApp.ActiveView.Fit();
-					_oApp.ActiveView.Update();
-				}
-				catch { }
-				
-				clsCar._addEndPieces(_oApp
-										, withBlock.ComponentDefinition
-										, myQSsettings._sCadFilePath
-										, clsCfgGlobals._sEndPiceFemaleStart
-										, clsCfgGlobals._sEndPiceFemaleEnd
-										, clsCfgGlobals._sDcoFemale);
-
-				try
-				{
-					_oApp.ActiveView.Fit();
-					_oApp.ActiveView.Update();
-				}
-				catch { }
-				
-				clsCar._addMetalProtection(_oApp
-										, withBlock.ComponentDefinition
-										, myQSsettings._sCadFilePath
-										, clsCfgGlobals._sProtectionFemaleUp
-										, clsCfgGlobals._sProtectionFemaleDown);
-
-				clsCar._rotate_Y_180(oAssyDoc);
-
-				withBlock.Save();
-				withBlock.Close(true);
+				_oApp.ActiveView.Fit();
+				_oApp.ActiveView.Update();
 			}
+			catch { }
+			
+			clsCar._addEndPieces(_oApp
+									, oAssyDoc.ComponentDefinition
+									, myQSsettings._sCadFilePath
+									, clsCfgGlobals._sEndPiceFemaleStart
+									, clsCfgGlobals._sEndPiceFemaleEnd
+									, clsCfgGlobals._sDcoFemale);
+
+			try
+			{
+				_oApp.ActiveView.Fit();
+				_oApp.ActiveView.Update();
+			}
+			catch { }
+			
+			clsCar._addMetalProtection(_oApp
+									, oAssyDoc.ComponentDefinition
+									, myQSsettings._sCadFilePath
+									, clsCfgGlobals._sProtectionFemaleUp
+									, clsCfgGlobals._sProtectionFemaleDown);
+
+			clsCar._rotate_Y_180(oAssyDoc);
+
+			oAssyDoc.Save();
+			oAssyDoc.Close(true);
 		}//Sub
 
 		/// <summary>
