@@ -280,7 +280,7 @@ namespace AlriRen
         private double _getDoubleValue(string sValue)
         {
             CultureInfo culInfo = new CultureInfo("en-US");
-            global::System.Globalization.NumberFormatInfo numInfo = culInfo.NumberFormat;
+            NumberFormatInfo numInfo = culInfo.NumberFormat;
             Double dVal = Double.Parse(sValue, numInfo);
             return dVal;
         }   

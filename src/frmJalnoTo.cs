@@ -280,7 +280,7 @@ namespace AlriRen
 				iWidth = _oApp.Width;
 				// GWL_HWNDPARENT (-8) makes Inventor's main frame the owner of this form, so the
 				// form stays on top of it.
-				IntPtr yourForm = SetWindowLong(this.Handle, GWL_HWNDPARENT, _oApp.MainFrameHWND);
+				SetWindowLong(this.Handle, GWL_HWNDPARENT, _oApp.MainFrameHWND);
 				_oApp.Left = this.Left;
 				_oApp.Top = this.Top;
 				_oApp.Width = iWidth;
@@ -543,8 +543,7 @@ namespace AlriRen
 
 		private void finishJob()
 		{
-			DateTime dDat = default(System.DateTime);
-			dDat = System.DateTime.Now;
+			DateTime dDat = DateTime.Now;
 
 			// The archive folder is named year_month_day, for example 2024_03_07; the month and
 			// day are always two digits.
