@@ -153,15 +153,15 @@ namespace AlriRen
 
             if (sNameDCO != "0")
             {
-                Inventor.Matrix MatrixLeftEnd180 = oApp.TransientGeometry.CreateMatrix();
+                Inventor.Matrix MatrixDCO = oApp.TransientGeometry.CreateMatrix();
                 // The DCO part sits at the Z found above, not at the bottom of the carriers.
                 Inventor.Point oPoint0 = oApp.TransientGeometry.CreatePoint(0, 0, dPFO);
                 Inventor.Vector oVector0 = oCD.WorkPoints[1].Point.VectorTo(oPoint0);
-                MatrixLeftEnd180.SetTranslation(oVector0, false);
+                MatrixDCO.SetTranslation(oVector0, false);
     
-                Inventor.ComponentOccurrence oOccLE = oCD.Occurrences.Add(sPath + 
-                    sNameDCO + ".ipt", MatrixLeftEnd180);
-                oOccLE.Grounded = true;
+                Inventor.ComponentOccurrence oOccDCO = oCD.Occurrences.Add(sPath + 
+                    sNameDCO + ".ipt", MatrixDCO);
+                oOccDCO.Grounded = true;
             }
         }
         internal void _addMetalProtection(Inventor.Application oApp, Inventor.AssemblyComponentDefinition oCD, string sPath
@@ -171,9 +171,9 @@ namespace AlriRen
             if (sNameProtectionUp != "0")
             {
                 Inventor.Matrix MatrixMetalUp = oApp.TransientGeometry.CreateMatrix();
-                Inventor.ComponentOccurrence oOccLE = oCD.Occurrences.Add(sPath +
+                Inventor.ComponentOccurrence oOccUp = oCD.Occurrences.Add(sPath +
                     sNameProtectionUp + ".ipt", MatrixMetalUp);
-                oOccLE.Grounded = true;
+                oOccUp.Grounded = true;
             }
             if (sNameProtectionDown != "0")
             {
@@ -182,9 +182,9 @@ namespace AlriRen
                 // The lower protection is the upper part turned half a turn about work axis 3.
                 MatrixMetalDown.SetToRotation(Math.PI, oCD.WorkAxes[3].Line.Direction.AsVector(), oCD.WorkPoints[1].Point);
 
-                Inventor.ComponentOccurrence oOccLE = oCD.Occurrences.Add(sPath +
+                Inventor.ComponentOccurrence oOccDown = oCD.Occurrences.Add(sPath +
                     sNameProtectionDown + ".ipt", MatrixMetalDown);
-                oOccLE.Grounded = true;
+                oOccDown.Grounded = true;
             }
         }
 
