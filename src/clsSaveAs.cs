@@ -12,8 +12,8 @@ namespace AlriRen
         {
             if (File.Exists(sPathAndName + sFormat))
                 File.Delete(sPathAndName + sFormat);
-                // true saves a copy, so the open document keeps its own file name.
-                oDoc.SaveAs(sPathAndName + sFormat, true);
+            // true saves a copy, so the open document keeps its own file name.
+            oDoc.SaveAs(sPathAndName + sFormat, true);
 
             
         }
