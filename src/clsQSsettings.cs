@@ -135,8 +135,8 @@ namespace AlriRen
                         int size = sb.Capacity;
 
                         // look up the UNC path from the local path
-                        string sXX = sPath.Substring(0, 2);
-                        int error = WNetGetConnection(sXX, sb, ref size);
+                        string sDrive = sPath.Substring(0, 2);
+                        int error = WNetGetConnection(sDrive, sb, ref size);
                         retVal = sb.ToString();
                         if (retVal.Length > 0)
                         {
